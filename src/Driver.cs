@@ -6,7 +6,7 @@ namespace WindowsFormsApp1
     /// P/Invoke bindings to the USB bridge DLL. Every call takes the adapter index as its last
     /// argument, and that adapter must be opened with OpenUsb first.
     /// </summary>
-    class Driver
+    public class Driver
     {
         [DllImport("USB2UARTSPIIICDLL.dll", EntryPoint = "OpenUsb")]
         public static extern bool OpenUsb(int UsbIndex);
