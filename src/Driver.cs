@@ -18,10 +18,10 @@ namespace WindowsFormsApp1
         public static extern bool ConfigUARTParam(uint baudRate, uint parity, uint stopBits, int UsbIndex);
 
         [DllImport("USB2UARTSPIIICDLL.dll", EntryPoint = "ConfigSPIParam")]
-        public static extern bool ConfigSPIParam(uint rate, uint fistBit, uint subMode, int UsbIndex);
+        public static extern bool ConfigSPIParam(uint rate, uint firstBit, uint subMode, int UsbIndex);
 
         [DllImport("USB2UARTSPIIICDLL.dll", EntryPoint = "ConfigSPIParamSlave")]
-        public static extern bool ConfigSPIParamSlave(uint CSEn, uint fistBit, uint subMode, int UsbIndex);
+        public static extern bool ConfigSPIParamSlave(uint CSEn, uint firstBit, uint subMode, int UsbIndex);
 
         [DllImport("USB2UARTSPIIICDLL.dll", EntryPoint = "ConfigIICParam")]
         public static extern bool ConfigIICParam(uint rate, int UsbIndex);
@@ -61,7 +61,7 @@ namespace WindowsFormsApp1
         /// the stop keeps the bus for a following read.
         /// </summary>
         [DllImport("USB2UARTSPIIICDLL.dll", EntryPoint = "IICSendData")]
-        public static extern bool IICSendData(bool strartBit, bool stopBit, byte[] sendBuf, uint len, int UsbIndex);
+        public static extern bool IICSendData(bool startBit, bool stopBit, byte[] sendBuf, uint len, int UsbIndex);
 
         [DllImport("USB2UARTSPIIICDLL.dll", EntryPoint = "IICRcvData")]
         public static extern bool IICRcvData(bool stopBit, byte[] rcvBuf, uint len, int UsbIndex);

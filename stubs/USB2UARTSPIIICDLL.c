@@ -100,12 +100,12 @@ int ConfigUARTParam(unsigned int baudRate, unsigned int parity, unsigned int sto
     return get(UsbIndex, 0) != 0;
 }
 
-int ConfigSPIParam(unsigned int rate, unsigned int fistBit, unsigned int subMode, int UsbIndex)
+int ConfigSPIParam(unsigned int rate, unsigned int firstBit, unsigned int subMode, int UsbIndex)
 {
     return get(UsbIndex, 0) != 0;
 }
 
-int ConfigSPIParamSlave(unsigned int CSEn, unsigned int fistBit, unsigned int subMode, int UsbIndex)
+int ConfigSPIParamSlave(unsigned int CSEn, unsigned int firstBit, unsigned int subMode, int UsbIndex)
 {
     return get(UsbIndex, 0) != 0;
 }
@@ -159,13 +159,13 @@ int SPIRcvDataSlave(unsigned char *rcvBuf, unsigned int len, int UsbIndex)
     return a ? take(&a->spiToSlave, rcvBuf, len) : -1;
 }
 
-/* With strartBit the first byte is the address byte: the 7-bit address shifted left, R/W bit 0. */
-int IICSendData(int strartBit, int stopBit, unsigned char *sendBuf, unsigned int len, int UsbIndex)
+/* With startBit the first byte is the address byte: the 7-bit address shifted left, R/W bit 0. */
+int IICSendData(int startBit, int stopBit, unsigned char *sendBuf, unsigned int len, int UsbIndex)
 {
     Adapter *a = get(UsbIndex, len);
     if (!a)
         return 0;
-    if (strartBit)
+    if (startBit)
     {
         if (len == 0 || !acks(a, sendBuf[0] >> 1))
             return 0;
