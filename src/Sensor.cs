@@ -33,10 +33,10 @@ namespace WindowsFormsApp1
             byte result;
 
             if (buffer == null || buffer.Length == 0)
-                result = (byte)0;
+                result = 0;
 
             else if (start < 0)
-                result = (byte)0;
+                result = 0;
 
             else
             {
@@ -46,7 +46,7 @@ namespace WindowsFormsApp1
 
                 end = start + len;
                 if (end > buffer.Length)
-                    result = (byte)0;
+                    result = 0;
 
                 else
                 {
@@ -74,14 +74,14 @@ namespace WindowsFormsApp1
         public static ushort SwapUInt16(ushort n)
         {
             // Exchanges the two bytes, e.g. 0x1234 becomes 0x3412.
-            return (ushort)((((int)n & 0xFF) << 8) | ((int)n >> 8 & 0xFF));
+            return (ushort)(((n & 0xFF) << 8) | (n >> 8 & 0xFF));
         }
 
         public static uint SwapUInt32(uint n)
         {
             // Reverses all four bytes by swapping each half and exchanging the halves, e.g.
             // 0x11223344 becomes 0x44332211.
-            return ((uint)SwapUInt16((ushort)n) & 0xFFFF) << 16 | (uint)SwapUInt16((ushort)(n >> 16)) & 0xFFFF;
+            return (uint)SwapUInt16((ushort)n) << 16 | SwapUInt16((ushort)(n >> 16));
         }
 
         public bool factorymode = false;
