@@ -1,7 +1,5 @@
 using System;
 
-using WindowsFormsApp1;
-
 namespace WindowsFormsApp1
 {
     /// <summary>

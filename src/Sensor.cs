@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 
-using WindowsFormsApp1;
-
 namespace WindowsFormsApp1
 {
     public class Sensor

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using WindowsFormsApp1;
-
 namespace WindowsFormsApp1
 {
     public class UserAppliacation

@@ -1,4 +1,3 @@
-using WindowsFormsApp1;
 using Xunit;
 
 namespace WindowsFormsApp1.Tests

@@ -1,5 +1,4 @@
 using System.Linq;
-using WindowsFormsApp1;
 using Xunit;
 
 namespace WindowsFormsApp1.Tests
